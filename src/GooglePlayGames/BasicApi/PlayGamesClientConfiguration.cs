@@ -1,0 +1,7 @@
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+
+namespace GooglePlayGames.BasicApi
+{
+    public delegate byte[] BufferEncrypter(bool encrypt, byte[] data);
+}

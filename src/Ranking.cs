@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Ranking : MonoBehaviour
+{
+    void OnMouseDown()
+    {
+        Social.ShowLeaderboardUI();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SpriteCars : MonoBehaviour {
+
+	void Start () {
+	}
+}
