@@ -242,61 +242,7 @@ public class Instantiator : MonoBehaviour {
 				   (this.orderLayer == 13 && ((int)counter == track[51] || (int)counter == track[52])) ||
 				   (this.orderLayer == 13 && ((int)counter == track[53]))){
 
-					if(!stopCars){
-						
-						index = Random.Range(0,cars.Length);
-						float posY = transform.position.y;
-						GameObject go = Instantiate(cars[index], transform.position, cars[index].transform.rotation) as GameObject;
-
-						if(counter >= 0f && counter <= 9f){
-							if(this.orderLayer == 18){
-								Vector3 newPos = go.transform.position;
-								newPos.x += Random.Range(0f, 3f);
-								go.transform.position = newPos;
-							}
-							
-							if(this.orderLayer == 17){
-								Vector3 newPos = go.transform.position;
-								newPos.x += Random.Range(0f, 3f);
-								go.transform.position = newPos;
-							}
-							
-							if(this.orderLayer == 16){
-								Vector3 newPos = go.transform.position;
-								newPos.x += Random.Range(-3f, 0f);
-								go.transform.position = newPos;
-							}
-							
-							if(this.orderLayer == 15){
-								Vector3 newPos = go.transform.position;
-								newPos.x += Random.Range(-3f, 0f);
-								go.transform.position = newPos;
-							}
-							
-							if(this.orderLayer == 14){
-								Vector3 newPos = go.transform.position;
-								newPos.x += Random.Range(0f, 1f);
-								go.transform.position = newPos;
-							}
-							
-							if(this.orderLayer == 13){
-								Vector3 newPos = go.transform.position;
-								newPos.x += Random.Range(0f, 1f);
-								go.transform.position = newPos;
-							}
-						}
-						
-						go.transform.parent = transform;
-						
-						Cars car = go.GetComponent<Cars>();
-						car.speedCar = speedFast;
-						
-						GameObject change = go.transform.GetChild(0).gameObject;
-						change.GetComponent<SpriteRenderer>().sortingOrder = this.orderLayer;
-						
-						carOrderLayer = this.orderLayer;
-						
-					} 
+					Spawn();
 				}
 				
 				float timer = 0;
@@ -305,6 +251,66 @@ public class Instantiator : MonoBehaviour {
 					timer += Time.deltaTime;
 				}
 			}
+		}
+	}
+
+	// makes one car at this position unless the cars are stopped
+	void Spawn(){
+
+		if(!stopCars){
+			
+			index = Random.Range(0,cars.Length);
+			float posY = transform.position.y;
+			GameObject go = Instantiate(cars[index], transform.position, cars[index].transform.rotation) as GameObject;
+
+			if(counter >= 0f && counter <= 9f){
+				if(this.orderLayer == 18){
+					Vector3 newPos = go.transform.position;
+					newPos.x += Random.Range(0f, 3f);
+					go.transform.position = newPos;
+				}
+				
+				if(this.orderLayer == 17){
+					Vector3 newPos = go.transform.position;
+					newPos.x += Random.Range(0f, 3f);
+					go.transform.position = newPos;
+				}
+				
+				if(this.orderLayer == 16){
+					Vector3 newPos = go.transform.position;
+					newPos.x += Random.Range(-3f, 0f);
+					go.transform.position = newPos;
+				}
+				
+				if(this.orderLayer == 15){
+					Vector3 newPos = go.transform.position;
+					newPos.x += Random.Range(-3f, 0f);
+					go.transform.position = newPos;
+				}
+				
+				if(this.orderLayer == 14){
+					Vector3 newPos = go.transform.position;
+					newPos.x += Random.Range(0f, 1f);
+					go.transform.position = newPos;
+				}
+				
+				if(this.orderLayer == 13){
+					Vector3 newPos = go.transform.position;
+					newPos.x += Random.Range(0f, 1f);
+					go.transform.position = newPos;
+				}
+			}
+			
+			go.transform.parent = transform;
+			
+			Cars car = go.GetComponent<Cars>();
+			car.speedCar = speedFast;
+			
+			GameObject change = go.transform.GetChild(0).gameObject;
+			change.GetComponent<SpriteRenderer>().sortingOrder = this.orderLayer;
+			
+			carOrderLayer = this.orderLayer;
+			
 		}
 	}
 }

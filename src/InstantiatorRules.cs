@@ -52,10 +52,10 @@ public class InstantiatorRules : MonoBehaviour {
 		carOrder = 18;
 		interval = 2;
 
-		// Integer Random.Range excludes its upper bound, so six tracks give patterns 1 to 7 and
-		// any other count gives 1 to 5. Nothing spawns unless InstantiateAllCars is 1.
+		// Integer Random.Range excludes its upper bound, so six tracks give patterns 1 to 8 and
+		// any other count gives 1 to 6. Nothing spawns unless InstantiateAllCars is 1.
 		if(PlayerPrefs.GetInt("InstantiateAllCars") == 1)
-			InstatiateCars(Random.Range(1, totalTracks == 6 ? 8 : 6));
+			InstatiateCars(Random.Range(1, totalTracks == 6 ? 9 : 7));
 	}
 
 	void InstatiateCars(int schema){

@@ -4,6 +4,6 @@ public class Ranking : MonoBehaviour
 {
     void OnMouseDown()
     {
-        Social.ShowLeaderboardUI();
+        GameCenter.ShowLeaderBoard();
     }
 }
