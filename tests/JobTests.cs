@@ -182,14 +182,15 @@ public class JobTests {
 		Play.Load();
 		Play.NoTraffic();
 		Input.SetAxis("Vertical", 1);
-		Engine.Run(2);
+		Assert.True(Play.Until(() => GameObject.Find("Score").transform.position.y > -3.5f, 4));
+		Assert.Equal(1, Score.scorePoint);
+		Assert.Equal(-1.4f, GameObject.Find("Score").transform.position.y, 3);
 		Assert.True(Play.Until(() => Score.scorePoint >= 20, 10));
 		Assert.Equal("20", GameObject.FindGameObjectWithTag("Score").GetComponent<GUIText>().text);
 		Assert.Equal(20, PlayerPrefs.GetInt("BestScore"));
 		Assert.Equal("Posted 20 on leaderboard YOUR_LEADERBOARD_ID", PlayerPrefs.GetString("SubmitScore"));
 		Assert.Equal("1", PlayerPrefs.GetString("CurrentPhase"));
 		Assert.Equal(PlayerPrefs.GetFloat("SpeedPhase01"), PlayerPrefs.GetFloat("CurrentSpeedPhase"));
-		Assert.True(GameObject.Find("Score").transform.position.y > Play.Player.position.y);
 	}
 
 	[Fact]

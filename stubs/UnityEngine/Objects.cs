@@ -209,7 +209,7 @@ namespace UnityEngine {
 	public class Animator : Behaviour {
 
 		Dictionary<string, bool> bools;
-		public string state;
+		internal string state;
 
 		public void SetBool(string name, bool value){
 			if(bools == null)
@@ -217,6 +217,7 @@ namespace UnityEngine {
 			bools[name] = value;
 		}
 
+		// host's part, for the tests
 		public bool GetBool(string name){
 			bool v;
 			return bools != null && bools.TryGetValue(name, out v) && v;
