@@ -142,7 +142,6 @@ public class JobTests {
 		Assert.Equal(19, bike.GetComponent<SpriteRenderer>().sortingOrder);
 		Assert.Equal(bike.bikeSide == "L" ? 2 : -2, bike.transform.position.x - x, 2);
 
-		Play.MovePlayer(bike.transform.position.y);
 		Play.Player.position = bike.transform.position;
 		Engine.Step();
 		Assert.True(Biker.hitBike);

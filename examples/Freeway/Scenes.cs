@@ -70,8 +70,8 @@ public static class Scenes {
 		road.AddComponent<Road>();
 
 		float top = 2.25f * tracks - 3;
-		Box(Make("Killer", -27, top / 2 - 2, road), 2, top + 4, false).gameObject.tag = "Killer";
-		Box(Make("Killer", 27, top / 2 - 2, road), 2, top + 4, false).gameObject.tag = "Killer";
+		foreach(float end in new[] { -27f, 27f })
+			Box(Make("Killer", end, top / 2 - 2, road), 2, top + 4, false).gameObject.tag = "Killer";
 		Box(Make("ScoreBonus", 0, top, road), 4, 0.2f, true);
 
 		GameObject crosswalk = Make("Crosswalk", 0, -4.4f, road);
