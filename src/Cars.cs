@@ -112,7 +112,8 @@ public class Cars : MonoBehaviour {
 				//velocidade crescente a cada 0.2s
 				timeSpeed += Time.deltaTime;
 				if(timeSpeed < 0.2f){
-					speed = speedCar ? Random.Range(PlayerPrefs.GetFloat("SpeedFast"), PlayerPrefs.GetFloat("SpeedFast")) : PlayerPrefs.GetFloat("CurrentSpeedPhase");
+					if(timeLife < 0.2f)
+						speed = speedCar ? Random.Range(PlayerPrefs.GetFloat("SpeedFast"), PlayerPrefs.GetFloat("SpeedFast")) : PlayerPrefs.GetFloat("CurrentSpeedPhase");
 				}else{
 					speed += 2;
 					timeSpeed = 0;

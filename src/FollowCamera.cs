@@ -69,7 +69,7 @@ public class FollowCamera : MonoBehaviour {
 
 		//definimos as propriedades iniciais do trecho de rua
 		pos = new Vector3(0, 0, 0);
-		index = Random.Range(0, 1) == 0 ? 1 : 3; //definimos se o index inicial da pista sera o 1 ou 3
+		index = Random.Range(0, 2) == 0 ? 1 : 3; //definimos se o index inicial da pista sera o 1 ou 3
 		phase = Random.Range(0, 4) < 2 ? "SP" : "RJ";
 		myRange = Random.Range(5, 7);
 		totalNormalRoad = Random.Range(3, 6);

@@ -33,6 +33,7 @@ public class GameOver : MonoBehaviour {
 		//se a pontuação da partida for maior que o recorde define o atual como o novo recorde
 		if(_score > _bestScore){
 			PlayerPrefs.SetInt("BestScore", _score);
+			_bestScore = _score;
 		}
 
 		//seta o recorde na tela

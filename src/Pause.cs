@@ -43,8 +43,10 @@ public class Pause : MonoBehaviour {
 
 		score.guiText.text = "" + auxScore;
 
-		if(auxScore > auxBestScore)
+		if(auxScore > auxBestScore){
 			PlayerPrefs.SetInt("BestScore", auxScore);
+			auxBestScore = auxScore;
+		}
 		
 		bestScore.guiText.text = "" + auxBestScore;
 

@@ -14,6 +14,7 @@ public class Score : MonoBehaviour
     void Start()
     {
         scorePoint = 0;
+        PlayerPrefs.SetInt("Score", scorePoint);
         guiText.text = scorePoint.ToString();
     }
 
@@ -76,7 +77,7 @@ public class Score : MonoBehaviour
 
     private void UpdatePlayerPrefs()
     {
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase01"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase01"))
         {
             PlayerPrefs.SetString("CurrentPhase", "1");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase01"));
@@ -84,7 +85,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase01"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase01"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase02"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase02"))
         {
             PlayerPrefs.SetString("CurrentPhase", "2");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase02"));
@@ -92,7 +93,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase02"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase02"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase03"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase03"))
         {
             PlayerPrefs.SetString("CurrentPhase", "3");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase03"));
@@ -100,7 +101,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase03"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase03"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase04"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase04"))
         {
             PlayerPrefs.SetString("CurrentPhase", "4");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase04"));
@@ -108,7 +109,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase04"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase04"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase05"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase05"))
         {
             PlayerPrefs.SetString("CurrentPhase", "5");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase05"));
@@ -116,7 +117,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase05"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase05"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase06"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase06"))
         {
             PlayerPrefs.SetString("CurrentPhase", "6");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase06"));
@@ -124,7 +125,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase06"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase06"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase07"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase07"))
         {
             PlayerPrefs.SetString("CurrentPhase", "7");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase07"));
@@ -132,7 +133,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase07"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase07"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase08"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase08"))
         {
             PlayerPrefs.SetString("CurrentPhase", "8");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase08"));
@@ -140,7 +141,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase08"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase08"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase09"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase09"))
         {
             PlayerPrefs.SetString("CurrentPhase", "9");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase09"));
@@ -148,7 +149,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase09"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase09"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhase10"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhase10"))
         {
             PlayerPrefs.SetString("CurrentPhase", "10");
             PlayerPrefs.SetInt("CurrentPointsPhase", PlayerPrefs.GetInt("PointsPhase10"));
@@ -156,7 +157,7 @@ public class Score : MonoBehaviour
             PlayerPrefs.SetFloat("CurrentDelayPhase", PlayerPrefs.GetFloat("DelayPhase10"));
             PlayerPrefs.SetFloat("CurrentSpeedPhase", PlayerPrefs.GetFloat("SpeedPhase10"));
         }
-        if (scorePoint == PlayerPrefs.GetInt("PointsPhaseLoop"))
+        if (scorePoint >= PlayerPrefs.GetInt("PointsPhaseLoop"))
         {
             PlayerPrefs.SetString("CurrentPhase", "3");
             PlayerPrefs.SetInt("PointsPhase01", PlayerPrefs.GetInt("PointsPhase01") + 501);

@@ -105,11 +105,13 @@ public class JobTests {
 		Cars[] pair = Play.All<Cars>().GroupBy(c => c.startSide).First(g => g.Count() > 1).ToArray();
 		Cars car = pair[0], ahead = pair[1];
 		float side = car.startSide == "L" ? 1 : -1;
-		float speed = car.speedCar ? PlayerPrefs.GetFloat("SpeedFast") : PlayerPrefs.GetFloat("CurrentSpeedPhase");
+		float speed = car.speed;
+		Assert.Equal(0, System.Math.IEEERemainder(speed - (car.speedCar ? PlayerPrefs.GetFloat("SpeedFast") : PlayerPrefs.GetFloat("CurrentSpeedPhase")), 2), 3);
 		ahead.transform.position = car.transform.position + new Vector3(20 * side, 0, 0);
 		float x = car.transform.position.x;
 		Engine.Run(0.5f);
-		Assert.InRange((car.transform.position.x - x) * side, speed * 0.5f, speed * 0.5f + 0.2f);
+		Assert.InRange(car.speed - speed, 4, 6);
+		Assert.InRange((car.transform.position.x - x) * side, speed * 0.5f, car.speed * 0.5f);
 
 		ahead.transform.position = car.transform.position + new Vector3(2.4f * side, 0, 0);
 		Engine.Step();
@@ -190,6 +192,9 @@ public class JobTests {
 		Assert.Equal("Posted 20 on leaderboard YOUR_LEADERBOARD_ID", PlayerPrefs.GetString("SubmitScore"));
 		Assert.Equal("1", PlayerPrefs.GetString("CurrentPhase"));
 		Assert.Equal(PlayerPrefs.GetFloat("SpeedPhase01"), PlayerPrefs.GetFloat("CurrentSpeedPhase"));
+		Score.scorePoint = 48;
+		GameObject.FindGameObjectWithTag("Score").GetComponent<Score>().AddPoint(3);
+		Assert.Equal("2", PlayerPrefs.GetString("CurrentPhase"));
 	}
 
 	[Fact]
@@ -266,6 +271,8 @@ public class JobTests {
 		Assert.NotNull(GameObject.Find("Player"));
 		Assert.Equal("0", Play.Get<GUIText>("ScoreText").text);
 		Assert.Equal(0, Score.scorePoint);
+		Game.Do("click:Pause");
+		Assert.Contains("PauseScore: 0", Play.screen.ToString());
 	}
 
 	[Fact]

@@ -49,7 +49,7 @@ public class RuleTests {
 			int tracks = seed % 2 == 0 ? 4 : 6, points = seed % 4 < 2 ? 20 : 50;
 			Play.Load(seed);
 			GameObject road = Play.Camera.background[tracks == 4 ? 0 : 1];
-			Play.Camera.background = new[] { road, road };
+			Play.Camera.background = new[] { road, road, road, road };
 			Engine.Step();
 			CheckLanes(tracks, 0);
 			PlayerPrefs.SetInt("CurrentPointsPhase", points);
@@ -192,14 +192,15 @@ public class RuleTests {
 	// GameOver
 
 	[Fact]
-	public void GameOverRaisesBestScoreAndShowsTheOldOne(){
+	public void GameOverRaisesBestScoreAndShowsIt(){
 		Play.Load();
+		Engine.Step();
 		PlayerPrefs.SetInt("Score", 9);
 		PlayerPrefs.SetInt("BestScore", 4);
 		Application.LoadLevel("GameOver");
 		Engine.Run(0.04f);
 		Assert.Equal(9, PlayerPrefs.GetInt("BestScore"));
 		Assert.Equal("9", Play.Get<GUIText>("GameOverScore").text);
-		Assert.Equal("4", Play.Get<GUIText>("GameOverBest").text);
+		Assert.Equal("9", Play.Get<GUIText>("GameOverBest").text);
 	}
 }

@@ -34,7 +34,8 @@ public static class Scenes {
 		cam.AddComponent<AudioSource>();
 		FollowCamera follow = cam.AddComponent<FollowCamera>();
 		follow.player = player.transform;
-		follow.background = new[] { Road(4), Road(6) };
+		GameObject four = Road(4), six = Road(6);
+		follow.background = new[] { four, six, four, six };
 		follow.playSound = follow.playAllSounds = follow.instantiateAllCars = follow.instantiateAllBikes = follow.instantiateAllBirds = true;
 		follow.timeDisplayBanner = 5;
 		follow.timeIntervalBanner = 3;
