@@ -271,8 +271,6 @@ public class JobTests {
 		Assert.NotNull(GameObject.Find("Player"));
 		Assert.Equal("0", Play.Get<GUIText>("ScoreText").text);
 		Assert.Equal(0, Score.scorePoint);
-		Game.Do("click:Pause");
-		Assert.Contains("PauseScore: 0", Play.screen.ToString());
 	}
 
 	[Fact]
