@@ -12,8 +12,7 @@ public class GameCenter : MonoBehaviour {
 		Social.localUser.Authenticate ((bool success) =>
 		                               {
 			if (success) {
-				string userInfo = "";
-				userInfo = "Username: " + Social.localUser.userName +
+				string userInfo = "Username: " + Social.localUser.userName +
 					"\nUser ID: " + Social.localUser.id +
 						"\nIsUnderage: " + Social.localUser.underage;
 				PlayerPrefs.SetString("SubmitScore", userInfo);

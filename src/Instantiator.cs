@@ -260,7 +260,6 @@ public class Instantiator : MonoBehaviour {
 		if(!stopCars){
 			
 			index = Random.Range(0,cars.Length);
-			float posY = transform.position.y;
 			GameObject go = Instantiate(cars[index], transform.position, cars[index].transform.rotation) as GameObject;
 
 			if(counter >= 0f && counter <= 9f){

@@ -18,9 +18,7 @@ public class ParkTree : MonoBehaviour {
 	
 		var r = (side == "R") ? 180 : 0;
 
-		Quaternion tempo = new Quaternion();
-		tempo.eulerAngles = new Vector3(0, r, 0);
-		transform.rotation = tempo;
+		transform.rotation = Quaternion.Euler(0, r, 0);
 
 		var r1 = Random.Range(0f, 1.5f);
 		var r2 = Random.Range(0f, 1.5f);

@@ -196,8 +196,7 @@ public class Score : MonoBehaviour
         string message;
         if (Social.localUser.authenticated)
         {
-            var playGamesPlatform = ((GooglePlayGames.PlayGamesPlatform)Social.Active);
-            playGamesPlatform.IncrementAchievement(id, point, success =>
+            ((GooglePlayGames.PlayGamesPlatform)Social.Active).IncrementAchievement(id, point, success =>
             {
                 message = success ? "Achievement " + id + " reported successfully" : "Failed to report achievement " + id;
                 PlayerPrefs.SetString("Achievement", message);

@@ -22,7 +22,7 @@ public class ShareScoreOnFacebook : MonoBehaviour
 
     void ShareScoreOnFB()
     {
-        Caption = Caption.ToString().Replace("+99", lastScore.ToString());
+        Caption = Caption.Replace("+99", lastScore.ToString());
         Application.OpenURL("https://www.facebook.com/dialog/feed?app_id=" + AppID + "&link=" + Link + "&picture=" + Picture + "&name=" + ReplaceSpace(Name) + "&caption=" + ReplaceSpace(Caption) + "&description=" + ReplaceSpace(Description) + "&redirect_uri=https://facebook.com/");
     }
 

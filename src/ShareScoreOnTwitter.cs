@@ -14,7 +14,7 @@ public class ShareScoreOnTwitter : MonoBehaviour
 
     void OnMouseDown()
     {
-        tweet = tweet.ToString().Replace("+99", lastScore.ToString());
+        tweet = tweet.Replace("+99", lastScore.ToString());
         ShareScoreOnTweet(tweet, link, string.Empty, "pt");
     }
 
