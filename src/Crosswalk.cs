@@ -21,7 +21,7 @@ public class Crosswalk : MonoBehaviour {
 		float value = Random.Range(0.0f, 1.5f);
 		float valueX = Random.Range(0.0f, 1.5f);
 		float valueXY = Random.Range(0.0f, 1.5f);
-		float valueY = Random.Range(-8.9f, 8.9f);
+		float culvertX = Random.Range(-8.9f, 8.9f);
 		float roadValue = -6.75f;
 		float bikeTopLeftValue = -11f;
 		float bikeDownLeftValue = -0.75f;
@@ -53,9 +53,9 @@ public class Crosswalk : MonoBehaviour {
 
 		}else{
 
-			toL.x = (int)valueY + transform.position.x;
-			valueY = Random.Range(-8.9f, 8.9f);
-			toR.x = (int)valueY + transform.position.x;
+			toL.x = (int)culvertX + transform.position.x;
+			culvertX = Random.Range(-8.9f, 8.9f);
+			toR.x = (int)culvertX + transform.position.x;
 
 		}
 

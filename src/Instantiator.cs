@@ -38,7 +38,7 @@ public class Instantiator : MonoBehaviour {
 	private static int sideCount;
 		
 	void Awake(){
-		Sort ();
+		RollTrack ();
 	}
 	
 	void Start () {
@@ -133,7 +133,7 @@ public class Instantiator : MonoBehaviour {
 		}
 	}
 
-	void Sort(){
+	void RollTrack(){
 		
 		int trackType = Random.Range (1, 6);
 		track = new int[54];
@@ -200,7 +200,7 @@ public class Instantiator : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator InstantiateCars(int count, float times){
+	IEnumerator InstantiateCars(int count, float delay){
 
 		if(!Cars.hit){
 			
@@ -246,7 +246,7 @@ public class Instantiator : MonoBehaviour {
 				}
 				
 				float timer = 0;
-				while (timer < times) {
+				while (timer < delay) {
 					yield return 0;
 					timer += Time.deltaTime;
 				}
@@ -305,8 +305,8 @@ public class Instantiator : MonoBehaviour {
 			Cars car = go.GetComponent<Cars>();
 			car.speedCar = speedFast;
 			
-			GameObject change = go.transform.GetChild(0).gameObject;
-			change.GetComponent<SpriteRenderer>().sortingOrder = this.orderLayer;
+			GameObject sprite = go.transform.GetChild(0).gameObject;
+			sprite.GetComponent<SpriteRenderer>().sortingOrder = this.orderLayer;
 			
 			carOrderLayer = this.orderLayer;
 			

@@ -12,7 +12,7 @@ public class InstantiatorBird : MonoBehaviour {
   private float instantiatorDelay; // Delay between bird instantiations
   private int index;
   private int counter;
-  private int sortInstantiate;
+  private int instantiateRoll;
   
   void Start () {
     Time.timeScale = 1;
@@ -27,9 +27,9 @@ public class InstantiatorBird : MonoBehaviour {
     instantiatorTime = Random.Range(Random.Range(0f, 2f), Random.Range(2f, 3f));
     instantiatorDelay = Random.Range(Random.Range(0f, 2f), Random.Range(2f, 5f));
     counter = Random.Range(10, 15);
-    sortInstantiate = Random.Range(0, 2);
+    instantiateRoll = Random.Range(0, 2);
     
-    if(sortInstantiate != 1)
+    if(instantiateRoll != 1)
       if(PlayerPrefs.GetInt("InstantiateAllBirds") == 1 && instantiateBirds)
           InvokeRepeating("Spawn", instantiatorTime, instantiatorDelay);
   }

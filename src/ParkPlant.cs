@@ -18,13 +18,13 @@ public class ParkPlant : MonoBehaviour {
 
 		// The gap is 1.78 when d is at least 1.2, which happens about 37% of the time, and 1.2
 		// otherwise; both plants use the same gap.
-		var w = (d >= 1.2f) ? -1.78f : -1.2f;
+		var gap = (d >= 1.2f) ? -1.78f : -1.2f;
 
 		if(instatiateDetail){
 			if(r <= 1.1f){
 				go = Instantiate(plant, transform.position, transform.rotation) as GameObject;
 				pos = go.transform.position;
-				pos.x += w;
+				pos.x += gap;
 				go.transform.position = pos;
 				go.transform.parent = transform;
 			}
@@ -32,7 +32,7 @@ public class ParkPlant : MonoBehaviour {
 			if(r1 <= 1.1f){
 				go = Instantiate(plant, transform.position, transform.rotation) as GameObject;
 				pos = go.transform.position;
-				pos.x += Mathf.Abs(w);
+				pos.x += Mathf.Abs(gap);
 				go.transform.position = pos;
 				go.transform.parent = transform;
 			}

@@ -19,8 +19,8 @@ public class ParkSeat : MonoBehaviour {
 
 		if(r <= 1.1f){
 
-			var t =(side == "R")? 180 : 0;
-			go = Instantiate(lady, transform.position, Quaternion.Euler(transform.rotation.x, t, transform.rotation.z)) as GameObject;
+			var yAngle =(side == "R")? 180 : 0;
+			go = Instantiate(lady, transform.position, Quaternion.Euler(transform.rotation.x, yAngle, transform.rotation.z)) as GameObject;
 			pos = go.transform.position;
 			pos.y += 0.32f;
 
@@ -42,8 +42,8 @@ public class ParkSeat : MonoBehaviour {
 		// Without a tree, two plants go 1.78 to each side.
 		if((int) r2 == 1){
 			// create a tree
-			var t =(side == "R")? 180 : 0;
-			go = Instantiate(tree, transform.position, Quaternion.Euler(transform.rotation.x, t, transform.rotation.z)) as GameObject;
+			var yAngle =(side == "R")? 180 : 0;
+			go = Instantiate(tree, transform.position, Quaternion.Euler(transform.rotation.x, yAngle, transform.rotation.z)) as GameObject;
 			pos = go.transform.position;
 			pos.x += (side == "L") ? -1.78f : 1.78f;
 			go.transform.position = pos;

@@ -16,9 +16,9 @@ public class ParkTree : MonoBehaviour {
 		GameObject go;
 		Vector3 pos;
 	
-		var r = (side == "R") ? 180 : 0;
+		var yAngle = (side == "R") ? 180 : 0;
 
-		transform.rotation = Quaternion.Euler(0, r, 0);
+		transform.rotation = Quaternion.Euler(0, yAngle, 0);
 
 		var r1 = Random.Range(0f, 1.5f);
 		var r2 = Random.Range(0f, 1.5f);
