@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on, part by part.
+// The rules the game rests on, part by part.
 public class RuleTests {
 
 	// Score
@@ -181,7 +181,7 @@ public class RuleTests {
 			float bonus = GameObject.Find("ScoreBonus").transform.position.y;
 			if(wait >= 0){
 				Play.MovePlayer(1.125f);
-				Engine.Run(wait + 0.02f);
+				Engine.Run(wait + Engine.step);
 			}
 			Play.MovePlayer(bonus);
 			Engine.Step();

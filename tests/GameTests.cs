@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test for each job of the game, run through the example's scenes.
-public class JobTests {
+// One test for each thing the game does, run through the example's scenes.
+public class GameTests {
 
 	[Fact]
 	public void Splash(){
